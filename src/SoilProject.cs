@@ -309,11 +309,11 @@ namespace SoilOfficeLibrary.BL
             DataRow r3 = dt.NewRow();
             DataRow r4 = dt.NewRow();
             DataRow r5 = dt.NewRow();
-            r1[""] = "B";
-            r2[""] = "Gamma";
-            r3[""] = "φ";
-            r4[""] = "C";
-            r5[""] = "Thickness";
+            r1[0] = "B";
+            r2[0] = "Gamma";
+            r3[0] = "φ";
+            r4[0] = "C";
+            r5[0] = "Thickness";
 
             for (int i = 0; i < FoundationBreadth_List.Count; i++)
             {

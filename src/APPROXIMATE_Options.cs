@@ -1,0 +1,6 @@
+namespace SoilOfficeLibrary.BL
+{
+    public class APPROXIMATE_Options
+    {
+    }
+}
