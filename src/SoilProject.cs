@@ -528,6 +528,7 @@ namespace SoilOfficeLibrary.BL
 
                             if (double.IsNaN(startPoint))
                             {
+                                pervPoint = pervPoint ?? new double[] { depD, point[1] };
                                 startPoint = Math.Max(depD, pervPoint[0]);
                                 //مقدار معادل نقطه شروع روی خطی که بین دو نقطه تشکیل شده
                                 startPointValue = (point[1] - pervPoint[1]) / (point[0] - pervPoint[0]) * (startPoint - pervPoint[0]) + pervPoint[1];
@@ -560,7 +561,7 @@ namespace SoilOfficeLibrary.BL
                                 break;
                         }
                         if (z > pervPoint[0])
-                            J += (z - pervPoint[0]) * pervPoint[1];
+                            J += (z - Math.Max(depD, pervPoint[0])) * pervPoint[1];
 
                         return J / (z - FoundationDepth);
                     }
@@ -581,7 +582,7 @@ namespace SoilOfficeLibrary.BL
             res.Add("Med.", double.Parse(line.Split(new char[] { ',' })[3]).ToString());
             res.Add("Fine", double.Parse(line.Split(new char[] { ',' })[4]).ToString());
             res.Add("Loose", double.Parse(line.Split(new char[] { ',' })[5]).ToString());
-            res.Add("Med.", double.Parse(line.Split(new char[] { ',' })[6]).ToString());
+            res.Add("Med. Dense", double.Parse(line.Split(new char[] { ',' })[6]).ToString());
             res.Add("Dense", double.Parse(line.Split(new char[] { ',' })[7]).ToString());
             return res;
         }

@@ -161,6 +161,11 @@ namespace SoilOfficeLibrary.Tests
             Assert.Equal(1400, project.GetEsValue(1, 1, 4), 9);
             Assert.Equal(20800.0 / 12, project.GetEsValue(1, 1, 12), 9);
             Assert.Equal(1840, project.GetEsValue(1, 1, 20), 9);
+            project.FoundationDepth = 25;
+            Assert.Equal(2000, project.GetEsValue(1, 1, 4), 9);
+            project.FoundationDepth = 2;
+            project.EsSetting.InputGraphES[0] = new double[] { 4, 1000 };
+            Assert.Equal(13000.0 / 12, project.GetEsValue(1, 1, 4), 9);
 
             project.EsSetting.EsType = Es.WeightedAverage;
             Assert.Equal(0, project.GetEsValue(1, 1, 4));
@@ -175,9 +180,10 @@ namespace SoilOfficeLibrary.Tests
             NameValueCollection values = SoilProject.CorrelationGranular(2);
             Assert.Equal("40", values["Cen. Coarse"]);
             Assert.Equal("36.5", values["Coarse"]);
-            Assert.Equal(new[] { "34", "18.5" }, values.GetValues("Med."));
+            Assert.Equal("34", values["Med."]);
             Assert.Equal("32", values["Fine"]);
             Assert.Equal("17", values["Loose"]);
+            Assert.Equal("18.5", values["Med. Dense"]);
             Assert.Equal("20", values["Dense"]);
         }
 
