@@ -336,7 +336,7 @@ namespace SoilOfficeLibrary.BL
         {
             CalculatedLayers = new List<LayerInfo>();
             double J = 0.0;
-            decimal baseD = (decimal)(decimal)FoundationDepth;
+            decimal baseD = (decimal)FoundationDepth;
             decimal depD;
 
             int k = 1;
@@ -385,8 +385,8 @@ namespace SoilOfficeLibrary.BL
                             if (WaterTableDepth > (double)firstDepth && WaterTableDepth < (double)secondDepth)
                             {
                                 LayerInfo temp = (LayerInfo)info.Clone();
-                                temp.Thickness = (double)WaterTableDepth - Convert.ToDouble(firstDepth);
-                                temp.Depth = (double)WaterTableDepth;
+                                temp.Thickness = WaterTableDepth - Convert.ToDouble(firstDepth);
+                                temp.Depth = WaterTableDepth;
                                 temp.LayerNo = k++;
                                 temp.LayerNumberTitle = String.Format("{0}-{1}", info.LayerNo, k2++);
                                 temp.Underwater = end;
@@ -396,8 +396,8 @@ namespace SoilOfficeLibrary.BL
                                 CalculatedLayers.Add(temp);
 
                                 temp = (LayerInfo)info.Clone();
-                                temp.Thickness = (double)secondDepth - Convert.ToDouble(CalculatedLayers.Last().Depth);
-                                temp.Depth = Convert.ToDouble(CalculatedLayers.Last().Depth) + temp.Thickness;
+                                temp.Thickness = (double)secondDepth - CalculatedLayers.Last().Depth;
+                                temp.Depth = CalculatedLayers.Last().Depth + temp.Thickness;
                                 temp.LayerNo = k++;
                                 temp.LayerNumberTitle = String.Format("{0}-{1}", info.LayerNo, k2++);
                                 temp.Underwater = end;
@@ -421,8 +421,8 @@ namespace SoilOfficeLibrary.BL
                             if (WaterTableDepth > (double)firstDepth && WaterTableDepth < (double)secondDepth)
                             {
                                 LayerInfo temp = (LayerInfo)info.Clone();
-                                temp.Thickness = (double)WaterTableDepth - Convert.ToDouble(firstDepth);
-                                temp.Depth = (double)WaterTableDepth;
+                                temp.Thickness = WaterTableDepth - Convert.ToDouble(firstDepth);
+                                temp.Depth = WaterTableDepth;
                                 temp.LayerNo = k++;
                                 temp.LayerNumberTitle = String.Format("{0}-{1}", info.LayerNo, k2++);
                                 temp.Underwater = end;
@@ -432,8 +432,8 @@ namespace SoilOfficeLibrary.BL
                                 CalculatedLayers.Add(temp);
 
                                 temp = (LayerInfo)info.Clone();
-                                temp.Thickness = (double)secondDepth - Convert.ToDouble(CalculatedLayers.Last().Depth);
-                                temp.Depth = Convert.ToDouble(CalculatedLayers.Last().Depth) + temp.Thickness;
+                                temp.Thickness = (double)secondDepth - CalculatedLayers.Last().Depth;
+                                temp.Depth = CalculatedLayers.Last().Depth + temp.Thickness;
                                 temp.LayerNo = k++;
                                 temp.LayerNumberTitle = String.Format("{0}-{1}", info.LayerNo, k2++);
                                 temp.Underwater = end;
