@@ -337,15 +337,15 @@ namespace SoilOfficeLibrary.BL
             CalculatedLayers = new List<LayerInfo>();
             double J = 0.0;
             decimal baseD = (decimal)FoundationDepth;
-            decimal depD;
+            decimal lastDepth;
 
             int k = 1;
             int k2 = 1;
-            bool end = false;
+            bool underwater = false;
             decimal hOfDepD;
             hOfDepD = 0;
             decimal depZ;
-            LayerInfo pervInfo;
+            LayerInfo lastInfo;
             foreach (LayerInfo info in GraphicLayers)
             {
                 if ((decimal)info.Depth < baseD)
@@ -355,22 +355,22 @@ namespace SoilOfficeLibrary.BL
                 }
                 else
                 {
-                    decimal LSLT = (decimal)(info.Thickness / info.SublayerCount);
+                    decimal sublayerThickness = (decimal)(info.Thickness / info.SublayerCount);
                     decimal firstDepth = (decimal)(info.Depth - info.Thickness);
-                    decimal secondDepth = firstDepth + LSLT;
+                    decimal secondDepth = firstDepth + sublayerThickness;
 
                     //برای زیر آب
 
                     if ((double)firstDepth >= WaterTableDepth)
-                        end = true;
+                        underwater = true;
 
                     k2 = 1;
                     for (int i = 0; i < info.SublayerCount; i++)
                     {
                         if (secondDepth <= baseD)
                         {
-                            J += (double)LSLT * info.Gamma;
-                            hOfDepD += LSLT;
+                            J += (double)sublayerThickness * info.Gamma;
+                            hOfDepD += sublayerThickness;
                         }
                         else if (baseD < secondDepth && baseD > firstDepth)
                         {
@@ -380,7 +380,7 @@ namespace SoilOfficeLibrary.BL
 
                             firstDepth = baseD;
                             if ((double)firstDepth >= WaterTableDepth)
-                                end = true;
+                                underwater = true;
 
                             if (WaterTableDepth > (double)firstDepth && WaterTableDepth < (double)secondDepth)
                             {
@@ -389,9 +389,9 @@ namespace SoilOfficeLibrary.BL
                                 temp.Depth = WaterTableDepth;
                                 temp.LayerNo = k++;
                                 temp.LayerNumberTitle = String.Format("{0}-{1}", info.LayerNo, k2++);
-                                temp.Underwater = end;
+                                temp.Underwater = underwater;
                                 hOfDepD += (decimal)temp.Thickness;
-                                end = true;
+                                underwater = true;
                                 firstDepth = (decimal)WaterTableDepth;
                                 CalculatedLayers.Add(temp);
 
@@ -400,7 +400,7 @@ namespace SoilOfficeLibrary.BL
                                 temp.Depth = CalculatedLayers.Last().Depth + temp.Thickness;
                                 temp.LayerNo = k++;
                                 temp.LayerNumberTitle = String.Format("{0}-{1}", info.LayerNo, k2++);
-                                temp.Underwater = end;
+                                temp.Underwater = underwater;
                                 hOfDepD += (decimal)temp.Thickness;
                                 CalculatedLayers.Add(temp);
                             }
@@ -411,7 +411,7 @@ namespace SoilOfficeLibrary.BL
                                 temp.Depth = (double)secondDepth;
                                 temp.LayerNo = k++;
                                 temp.LayerNumberTitle = String.Format("{0}-{1}", info.LayerNo, k2++);
-                                temp.Underwater = end;
+                                temp.Underwater = underwater;
                                 hOfDepD += (decimal)temp.Thickness;
                                 CalculatedLayers.Add(temp);
                             }
@@ -425,9 +425,9 @@ namespace SoilOfficeLibrary.BL
                                 temp.Depth = WaterTableDepth;
                                 temp.LayerNo = k++;
                                 temp.LayerNumberTitle = String.Format("{0}-{1}", info.LayerNo, k2++);
-                                temp.Underwater = end;
+                                temp.Underwater = underwater;
                                 hOfDepD += (decimal)temp.Thickness;
-                                end = true;
+                                underwater = true;
                                 firstDepth = (decimal)WaterTableDepth;
                                 CalculatedLayers.Add(temp);
 
@@ -436,7 +436,7 @@ namespace SoilOfficeLibrary.BL
                                 temp.Depth = CalculatedLayers.Last().Depth + temp.Thickness;
                                 temp.LayerNo = k++;
                                 temp.LayerNumberTitle = String.Format("{0}-{1}", info.LayerNo, k2++);
-                                temp.Underwater = end;
+                                temp.Underwater = underwater;
                                 hOfDepD += (decimal)temp.Thickness;
                                 CalculatedLayers.Add(temp);
                             }
@@ -447,7 +447,7 @@ namespace SoilOfficeLibrary.BL
                                 temp.Depth = (double)secondDepth;
                                 temp.LayerNo = k++;
                                 temp.LayerNumberTitle = String.Format("{0}-{1}", info.LayerNo, k2++);
-                                temp.Underwater = end;
+                                temp.Underwater = underwater;
                                 hOfDepD += (decimal)temp.Thickness;
                                 CalculatedLayers.Add(temp);
                             }
@@ -456,28 +456,28 @@ namespace SoilOfficeLibrary.BL
                         // برای زیر آب
                         firstDepth = secondDepth;
                         if ((double)firstDepth >= WaterTableDepth)
-                            end = true;
+                            underwater = true;
 
-                        secondDepth = firstDepth + LSLT;
+                        secondDepth = firstDepth + sublayerThickness;
 
                         if (i == info.SublayerCount - 2)
                             secondDepth = (decimal)info.Depth;
                     }
                 }
             }
-            depD = 0;
-            pervInfo = null;
+            lastDepth = 0;
+            lastInfo = null;
             foreach (LayerInfo info in CalculatedLayers)
             {
-                depD = (decimal)info.Depth;
+                lastDepth = (decimal)info.Depth;
                 info.Depth -= FoundationDepth;
-                pervInfo = info;
+                lastInfo = info;
             }
-            if (depD < 1000 && pervInfo != null)
+            if (lastDepth < 1000 && lastInfo != null)
             {
-                LayerInfo temp = (LayerInfo)pervInfo.Clone();
+                LayerInfo temp = (LayerInfo)lastInfo.Clone();
                 temp.Depth = 1000 - FoundationDepth;
-                temp.Thickness = temp.Depth - pervInfo.Depth;
+                temp.Thickness = temp.Depth - lastInfo.Depth;
                 temp.LayerNo++;
                 temp.LayerNumberTitle = String.Format("{0}-1", int.Parse(temp.LayerNumberTitle.Split(new char[] { '-' })[0]) + 1);
                 CalculatedLayers.Add(temp);
@@ -514,7 +514,7 @@ namespace SoilOfficeLibrary.BL
                         double endPoint = double.NaN;
                         double endPointValue = double.NaN;
 
-                        double[] pervPoint = null;
+                        double[] previousPoint = null;
 
                         double J = 0.0;
                         bool endByZ = false;
@@ -522,21 +522,21 @@ namespace SoilOfficeLibrary.BL
                         {
                             if (depD >= point[0])
                             {
-                                pervPoint = point;
+                                previousPoint = point;
                                 continue;
                             }
 
                             if (double.IsNaN(startPoint))
                             {
-                                pervPoint = pervPoint ?? new double[] { depD, point[1] };
-                                startPoint = Math.Max(depD, pervPoint[0]);
+                                previousPoint = previousPoint ?? new double[] { depD, point[1] };
+                                startPoint = Math.Max(depD, previousPoint[0]);
                                 //مقدار معادل نقطه شروع روی خطی که بین دو نقطه تشکیل شده
-                                startPointValue = (point[1] - pervPoint[1]) / (point[0] - pervPoint[0]) * (startPoint - pervPoint[0]) + pervPoint[1];
+                                startPointValue = (point[1] - previousPoint[1]) / (point[0] - previousPoint[0]) * (startPoint - previousPoint[0]) + previousPoint[1];
                             }
                             else
                             {
-                                startPoint = pervPoint[0];
-                                startPointValue = pervPoint[1];
+                                startPoint = previousPoint[0];
+                                startPointValue = previousPoint[1];
                             }
 
                             if (z > point[0])
@@ -548,20 +548,20 @@ namespace SoilOfficeLibrary.BL
                             {
                                 endPoint = z;
                                 //مقدار معادل نقطه پایان روی خطی که بین دو نقطه تشکیل شده
-                                endPointValue = (point[1] - pervPoint[1]) / (point[0] - pervPoint[0]) * (endPoint - pervPoint[0]) + pervPoint[1];
+                                endPointValue = (point[1] - previousPoint[1]) / (point[0] - previousPoint[0]) * (endPoint - previousPoint[0]) + previousPoint[1];
                                 endByZ = true;
                             }
 
                             J += ((endPointValue + startPointValue) / 2.0) * (endPoint - startPoint);
 
                             //آماده سازی برای تکرار بعدی
-                            pervPoint = point;
+                            previousPoint = point;
 
                             if (endByZ)
                                 break;
                         }
-                        if (z > pervPoint[0])
-                            J += (z - Math.Max(depD, pervPoint[0])) * pervPoint[1];
+                        if (z > previousPoint[0])
+                            J += (z - Math.Max(depD, previousPoint[0])) * previousPoint[1];
 
                         return J / (z - FoundationDepth);
                     }
